@@ -15,7 +15,7 @@ public static class Program {
 		Place("Civ", -3, -3).AddComponent<AI_Civ>();
 		GameObject weapon = new GameObject("Weapon");
 		weapon.AddComponent<Weapon>();
-		// Small enough not to touch the player that it stays one unit ahead of.
+		// Small enough not to touch the player, one unit behind it.
 		Collider2D blade = weapon.AddComponent<Collider2D>();
 		blade.isTrigger = true;
 		blade.radius = 0.4f;
