@@ -12,13 +12,13 @@ public class Weapon : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		following_object = GameObject.FindWithTag ("Player") as GameObject;
+		following_object = GameObject.FindWithTag ("Player");
 		time_next_tick = 0.0f;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		transform.position = following_object.transform.position + 1f * following_object.transform.up;
+		transform.position = following_object.transform.position + following_object.transform.up;
 		transform.rotation = following_object.transform.rotation;
 
 		// The first tick fires on the first frame, so duration 1 destroys the weapon immediately;
