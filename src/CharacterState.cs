@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CharacterState : MonoBehaviour {
 	public  int			             health_max = 100;
-	private float                    time_next_second;
+	private float                    time_next_tick;
 	public  double                   health_current;
 	private float                    health_percent;
 	public  float                    movement_rate = 0.1f;
@@ -15,16 +15,16 @@ public class CharacterState : MonoBehaviour {
 
 	// Use this for initialization
 	void Start() {
-		time_next_second = 0.0f;
+		time_next_tick = 0.0f;
 		health_current = health_max;
 	}
 	
 	// Update is called once per frame
 	void Update() {
-		if (Time.time >= time_next_second) {
+		if (Time.time >= time_next_tick) {
 			armed = true;
 
-			time_next_second = Time.time + 0.1f;
+			time_next_tick = Time.time + 0.1f;
 		}
 
 		// Holding the button spawns a weapon at most once per 0.1 second tick, since armed is
