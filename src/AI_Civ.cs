@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class AI_Civ : MonoBehaviour {
 	private float                        time_next_tick;
-	private int                        movement_var;
+	private int                        movement_step;
 	public  float                      movement_rate = 0.01f;
 
 	// Use this for initialization
@@ -17,9 +17,9 @@ public class AI_Civ : MonoBehaviour {
 	// Update is called once per frame
 	void Update() {
 		if (Time.time >= time_next_tick) {
-			movement_var++;
-			if (movement_var % 4 == 0) {
-				movement_var = 0;
+			movement_step++;
+			if (movement_step % 4 == 0) {
+				movement_step = 0;
 			}
 
 			// Ticks are one second apart, so each side of the square takes one second of frames.
@@ -31,16 +31,16 @@ public class AI_Civ : MonoBehaviour {
 	}
 
 	private void movement() {
-		if (movement_var == 0) {
+		if (movement_step == 0) {
 			transform.Translate(new Vector3(-1 * movement_rate, 0, 0));
 		}
-		if (movement_var == 2) {
+		if (movement_step == 2) {
 			transform.Translate(new Vector3(movement_rate, 0, 0));
 		}
-		if (movement_var == 1) {
+		if (movement_step == 1) {
 			transform.Translate(new Vector3(0, movement_rate, 0));
 		}
-		if (movement_var == 3) {
+		if (movement_step == 3) {
 			transform.Translate(new Vector3(0, -1 * movement_rate, 0));
 		}
 	}

@@ -7,7 +7,7 @@ using UnityEngine;
 public class AI_Enemy : MonoBehaviour {
 	private float                        time_next_tick;
 	private float                      time_between_ticks = 0.5f;
-	private int                        movement_var;
+	private int                        movement_step;
 	public  GameObject                 target;
 	private bool                       armed = true;
 	public  float                      movement_rate = 0.05f;
@@ -20,9 +20,9 @@ public class AI_Enemy : MonoBehaviour {
 	// Update is called once per frame
 	void Update() {
 		if (Time.time >= time_next_tick) {
-			movement_var++;
-			if (movement_var % 4 == 0) {
-				movement_var = 0;
+			movement_step++;
+			if (movement_step % 4 == 0) {
+				movement_step = 0;
 			}
 
 			// Re-arms every tick, so one enemy deals at most one hit per half second.
@@ -37,7 +37,7 @@ public class AI_Enemy : MonoBehaviour {
 	private void movement() {
 		// Translate is in local space, so moving along local up follows the rotation set just
 		// before.
-		if (movement_var < 3) {
+		if (movement_step < 3) {
 			transform.Translate(new Vector3(0, movement_rate, 0));
 		}
 	}
